@@ -114,9 +114,7 @@ public class VehiclePosition : MonoBehaviour {
 		CameraChange [3].SetActive (false);
 		CameraChange [4].SetActive (false);
 		cars [0].transform.position = players.transform.position;
-		// rotation.y here is a quaternion component, not an angle in degrees, so the yaw used is
-		// close to zero rather than the previous heading.
-		cars [0].transform.rotation = Quaternion.Euler(0 , players.transform.rotation.y, 0);
+		cars [0].transform.rotation = Quaternion.Euler(0 , players.transform.eulerAngles.y, 0);
 		mygarage = false;
 		PlayerPrefs.SetInt ("selectcar", 0 );
 		// Garage opening set the time scale to 0; it is restored here so the 1-second Invoke that
@@ -154,7 +152,7 @@ public class VehiclePosition : MonoBehaviour {
 		CameraChange [3].SetActive (false);
 		CameraChange [4].SetActive (false);
 		cars [1].transform.position = players.transform.position;
-		cars [1].transform.rotation = Quaternion.Euler(0, players.transform.rotation.y, 0);
+		cars [1].transform.rotation = Quaternion.Euler(0, players.transform.eulerAngles.y, 0);
 		PlayerPrefs.SetInt ("selectcar", 1 );
 		Time.timeScale = 1;
 		Invoke ("InvokeGarge", 1.0f);
@@ -187,7 +185,7 @@ public class VehiclePosition : MonoBehaviour {
 		CameraChange [3].SetActive (false);
 		CameraChange [4].SetActive (false);
 		cars [2].transform.position = players.transform.position;
-		cars [2].transform.rotation = Quaternion.Euler(0 , players.transform.rotation.y, 0);
+		cars [2].transform.rotation = Quaternion.Euler(0 , players.transform.eulerAngles.y, 0);
 		PlayerPrefs.SetInt ("selectcar", 2 );
 		Time.timeScale = 1;
 		Invoke ("InvokeGarge", 1.0f);
@@ -219,7 +217,7 @@ public class VehiclePosition : MonoBehaviour {
 		CameraChange [3].SetActive (true);
 		CameraChange [4].SetActive (false);
 		cars [3].transform.position = players.transform.position;
-		cars [3].transform.rotation = Quaternion.Euler(0 , players.transform.rotation.y, 0);
+		cars [3].transform.rotation = Quaternion.Euler(0 , players.transform.eulerAngles.y, 0);
 		PlayerPrefs.SetInt ("selectcar", 3 );
 		Time.timeScale = 1;
 		Invoke ("InvokeGarge", 1.0f);
@@ -251,7 +249,7 @@ public class VehiclePosition : MonoBehaviour {
 		CameraChange [3].SetActive (false);
 		CameraChange [4].SetActive (true);
 		cars [4].transform.position = players.transform.position;
-		cars [4].transform.rotation = Quaternion.Euler(0 , players.transform.rotation.y, 0);
+		cars [4].transform.rotation = Quaternion.Euler(0 , players.transform.eulerAngles.y, 0);
 		PlayerPrefs.SetInt ("selectcar", 4 );
 		Time.timeScale = 1;
 		Invoke ("InvokeGarge", 1.0f);
@@ -266,7 +264,7 @@ public class VehiclePosition : MonoBehaviour {
 	}
 	public void RespawnFunc(){
 		players.transform.position = reSpawn.transform.position;
-		players.transform.rotation = Quaternion.Euler(0 , players.transform.rotation.y, 0);
+		players.transform.rotation = Quaternion.Euler(0 , players.transform.eulerAngles.y, 0);
 		// Removes the freeze that FuncForRespawn applied, once the vehicle has been moved to the
 		// spawn point.
 		rcc.constraints = RigidbodyConstraints.None;

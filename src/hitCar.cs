@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Starts the respawn sequence when an object tagged "Player" collides with this object.
+/// Starts the respawn sequence when an object tagged "Players" collides with this object.
 /// </summary>
 public class hitCar : MonoBehaviour {
 	public VehiclePosition vc;
@@ -16,9 +16,7 @@ public class hitCar : MonoBehaviour {
 	}
 	void OnCollisionEnter(Collision col)
 	{
-		// The tag checked here is "Player", while the other scripts look up the vehicle by
-		// "Players".
-		if (col.gameObject.tag == "Player") {
+		if (col.gameObject.tag == "Players") {
 			vc.FuncForRespawn ();
 			print ("alexsmithhaahahahah");
 		}
