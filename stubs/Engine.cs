@@ -17,16 +17,15 @@ namespace UnityEngine {
 		static readonly Dictionary<int, Action> builders = new Dictionary<int, Action> ();
 		/// <summary>Scaled seconds since the start: a time scale of 0 stalls it.</summary>
 		static double clock;
-		static readonly List<(MonoBehaviour target, string method, double due)> invokes = new List<(MonoBehaviour, string, double)> ();
-		static readonly List<(IEnumerator routine, double due)> routines = new List<(IEnumerator, double)> ();
+		/// <summary>Invokes and coroutines waiting for their time.</summary>
+		static readonly List<(Action run, double due)> timers = new List<(Action, double)> ();
 
 		public static void Register (int index, Action build) { builders [index] = build; }
 
 		/// <summary>Drops the last scene's objects, invokes and coroutines, builds the scene and wakes it.</summary>
 		public static void Load (int index) {
 			objects.Clear ();
-			invokes.Clear ();
-			routines.Clear ();
+			timers.Clear ();
 			loaded = index;
 			pending = -1;
 			builders [index] ();
@@ -43,21 +42,14 @@ namespace UnityEngine {
 			}
 			foreach (MonoBehaviour b in Behaviours ())
 				Call (b, "Update");
-			foreach (var invoke in invokes.Where (Due).ToList ()) {
-				invokes.Remove (invoke);
-				Call (invoke.target, invoke.method);
-			}
-			foreach (var routine in routines.Where (Due).ToList ()) {
-				routines.Remove (routine);
-				Step (routine.routine);
+			foreach (var timer in timers.Where (t => t.due <= clock + 1e-6).ToList ()) {
+				timers.Remove (timer);
+				timer.run ();
 			}
 			Input.EndFrame ();
 			if (pending >= 0)
 				Load (pending);
 		}
-
-		static bool Due ((MonoBehaviour, string, double due) invoke) { return invoke.due <= clock + 1e-6; }
-		static bool Due ((IEnumerator, double due) routine) { return routine.due <= clock + 1e-6; }
 
 		static MonoBehaviour[] Behaviours () { return Object.FindObjectsOfType (typeof (MonoBehaviour)).Cast<MonoBehaviour> ().ToArray (); }
 
@@ -68,13 +60,13 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void Schedule (MonoBehaviour target, string method, float delay) { invokes.Add ((target, method, clock + delay)); }
+		internal static void Schedule (MonoBehaviour target, string method, float delay) { timers.Add ((() => Call (target, method), clock + delay)); }
 
 		/// <summary>Runs a coroutine to its next yield, and resumes it when its wait is over.</summary>
 		internal static void Step (IEnumerator routine) {
 			Guard (() => {
 				if (routine.MoveNext ())
-					routines.Add ((routine, clock + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
+					timers.Add ((() => Step (routine), clock + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
 			});
 		}
 
