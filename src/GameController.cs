@@ -26,7 +26,7 @@ public class GameController : MonoBehaviour {
     public RCC_CarControllerV3 rcc;
     public AudioSource police;
     public bool cyronvalue = true;
-    public bool fill = false;
+    public bool fill = true;
     bool pause = false;
     public bool over = true;
     public VehiclePosition Vc;
@@ -194,6 +194,7 @@ public class GameController : MonoBehaviour {
     public void Steer()
     {
         RCC_Settings.instance.useSteeringWheelForSteering = true;
+        RCC_Settings.instance.useAccelerometerForSteering = false;
     }
 
     public void Buttons()

@@ -314,9 +314,9 @@ public class VehiclePosition : MonoBehaviour {
 		yield return new WaitForSeconds(1f);
 		print ("alex");
 		enoughCoinsPanel.SetActive (false);
-		// Pauses again afterwards, on the assumption that this runs from the garage, which sets
-		// the time scale to 0.
-		Time.timeScale = 0;
+		// Pauses again afterwards only if the garage, which sets the time scale to 0, is still open.
+		if (mygarage)
+			Time.timeScale = 0;
 	}
 
 

@@ -134,9 +134,8 @@ public class garaje : MonoBehaviour {
 		PlayerPrefs.SetInt ("selectcar",i);
 		selectedCarIndex = i;
 		print ("seleted bike number is" + i);
-		// The loop is fixed at indices 0..5, so targets must hold at least six entries, and
-		// entries past index 5 are never hidden.
-		for (int a = 0; a <= 5; a++) {
+		// Shows the vehicle at i and hides every other entry of targets.
+		for (int a = 0; a < targets.Length; a++) {
 			if (a == i)
 				targets [i].SetActive (true);
 			else
@@ -155,7 +154,7 @@ public class garaje : MonoBehaviour {
 		PlayerPrefs.SetInt ("selectcar",i);
 		selectedCarIndex = i;
 		print ("seleted car number is" + i);
-		for (int a = 0; a <= 5; a++) {
+		for (int a = 0; a < targets.Length; a++) {
 			if (a == i)
 				targets [i].SetActive (true);
 			else
@@ -440,8 +439,8 @@ public class garaje : MonoBehaviour {
 	}
 
 	public void Steer(){
-		// Only the wheel flag is set here, so an accelerometer flag set earlier stays as it was.
 		RCC_Settings.instance.useSteeringWheelForSteering = true;
+		RCC_Settings.instance.useAccelerometerForSteering = false;
 	}
 	public void Buttons(){
 		RCC_Settings.instance.useSteeringWheelForSteering = false;
@@ -461,7 +460,7 @@ public class garaje : MonoBehaviour {
 		if (selectedCarIndex == 0) {
 			print ("Buy1");
 
-		} else if (selectedCarIndex == 1) {
+		} else if (selectedCarIndex == 1 && PlayerPrefs.GetInt ("second") == 0) {
 			// The affordability check uses CoinsCash from the last Update, but the deduction
 			// re-reads "cash" so it applies to the stored value.
 			if (CoinsCash >= 10000) {
@@ -477,7 +476,7 @@ public class garaje : MonoBehaviour {
 				levelselection.SetActive (false);
 			}
 			print ("Buy2");
-		} else if (selectedCarIndex == 2) {
+		} else if (selectedCarIndex == 2 && PlayerPrefs.GetInt ("third") == 0) {
 			if (CoinsCash >= 15000) {
 				PlayerPrefs.SetInt ("third", 1);
 				PlayerPrefs.SetInt ("cash", PlayerPrefs.GetInt ("cash") - 15000);
@@ -489,7 +488,7 @@ public class garaje : MonoBehaviour {
 				levelselection.SetActive (false);
 			}
 
-		} else if (selectedCarIndex == 3) {
+		} else if (selectedCarIndex == 3 && PlayerPrefs.GetInt ("four") == 0) {
 			if(CoinsCash >= 20000){
 			// Vehicles 3 to 6 skip PlayerPrefs.Save, so their purchase relies on Unity's own save
 			// at quit.
@@ -501,7 +500,7 @@ public class garaje : MonoBehaviour {
 				levelselection.SetActive (false);
 			}
 
-		} else if (selectedCarIndex == 4) {
+		} else if (selectedCarIndex == 4 && PlayerPrefs.GetInt ("five") == 0) {
 			if(CoinsCash >= 25000){
 				PlayerPrefs.SetInt ("five", 1);
 				PlayerPrefs.SetInt ("cash", PlayerPrefs.GetInt ("cash") - 25000);
@@ -511,7 +510,7 @@ public class garaje : MonoBehaviour {
 				enoughCoinsPanel.SetActive (true);
 				levelselection.SetActive (false);
 			}
-		} else if (selectedCarIndex == 5) {
+		} else if (selectedCarIndex == 5 && PlayerPrefs.GetInt ("six") == 0) {
 			if (CoinsCash >= 30000) {
 				PlayerPrefs.SetInt ("six", 1);
 				PlayerPrefs.SetInt ("cash", PlayerPrefs.GetInt ("cash") - 30000);
@@ -520,7 +519,7 @@ public class garaje : MonoBehaviour {
 				enoughCoinsPanel.SetActive (true);
 				levelselection.SetActive (false);
 			}
-		} else if (selectedCarIndex == 6) {
+		} else if (selectedCarIndex == 6 && PlayerPrefs.GetInt ("seven") == 0) {
 			if (CoinsCash >= 35000) {
 				PlayerPrefs.SetInt ("seven", 1);
 				PlayerPrefs.SetInt ("cash", PlayerPrefs.GetInt ("cash") - 35000);

@@ -58,10 +58,10 @@ public class rotateCar : MonoBehaviour {
 
 		if(zoomin){
 			// Lerp with rate × deltaTime eases toward 38 degrees without reaching it exactly, so
-			// zoom-in stops once the view passes below 38.
+			// zoom-in stops once the view passes below 38.5.
 			camera.GetComponent<Camera> ().fieldOfView = Mathf.Lerp (camera.GetComponent<Camera>().fieldOfView, 38, 1.2f * Time.deltaTime);
 
-			if(camera.GetComponent<Camera>().fieldOfView < 38)
+			if(camera.GetComponent<Camera>().fieldOfView < 38.5f)
 				zoomin = false;
 		}
 		else if(zoomout){

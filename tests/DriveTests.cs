@@ -19,8 +19,8 @@ public class DriveTests : SceneTest {
 
 	[Fact]
 	public void EmptyTankPaysOnceStopsTheEngineThenShowsTheTimePanelAndTheButtons () {
-		Run ("wait 1");
-		Assert.Equal (0.988, Game.healthImage.fillAmount, 3);
+		Run ("wait 6");
+		Assert.Equal (0.928, Game.healthImage.fillAmount, 3);
 		RunOutOfFuel ();
 		Assert.Equal (500, PlayerPrefs.GetInt ("cash"));
 		Assert.False (Game.controPanel.activeSelf);
@@ -30,8 +30,9 @@ public class DriveTests : SceneTest {
 		Assert.False (Game.timePanel.activeSelf);
 		Run ("wait 1");
 		Assert.True (Game.timePanel.activeSelf);
+		Run ("wait 3.7");
 		Assert.False (Game.continueButton.activeSelf);
-		Run ("wait 3");
+		Run ("wait 0.2");
 		Assert.True (Game.continueButton.activeSelf);
 		Assert.True (Game.homeButton.activeSelf);
 		Assert.Equal (500, PlayerPrefs.GetInt ("cash"));
@@ -183,12 +184,21 @@ public class DriveTests : SceneTest {
 		Assert.True (Vehicles.enoughCoinsPanel.activeSelf);
 		Run ("wait 1");
 		Assert.False (Vehicles.enoughCoinsPanel.activeSelf);
-		Assert.Equal (0, Time.timeScale);
+		Assert.Equal (1, Time.timeScale);
 		Assert.Equal (0, PlayerPrefs.GetInt (unlocked));
 		Vehicles.km.storeValue = km;
 		Run ("click VehiclePosition." + buy, "wait 0.02");
 		Assert.False (Vehicles.buttonsLocks [button].activeSelf);
 		Assert.True (Vehicles.buttonsNew [button].interactable);
+	}
+
+	[Fact]
+	public void TheNotEnoughFlashPausesAgainOnlyIfTheGarageIsStillOpen () {
+		Run ("click VehiclePosition.GarageOpen", "click VehiclePosition.Buy", "wait 1");
+		Assert.Equal (0, Time.timeScale);
+		Run ("click VehiclePosition.Buy", "click VehiclePosition.Player1", "wait 1");
+		Assert.Equal (1, Time.timeScale);
+		Assert.False (Vehicles.GaragePanel.activeSelf);
 	}
 
 	[Fact]

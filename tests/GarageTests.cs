@@ -40,7 +40,7 @@ public abstract class SceneTest {
 		}
 	}
 
-	/// <summary>tilt sets only the tilt flag, Steer adds the wheel, Buttons clears both.</summary>
+	/// <summary>tilt and Steer each set their own flag and clear the other, Buttons clears both.</summary>
 	protected static void SteeringFlagsFollow (string type) {
 		RCC_Settings settings = RCC_Settings.instance;
 		Run ("click " + type + ".tilt");
@@ -48,7 +48,7 @@ public abstract class SceneTest {
 		Assert.False (settings.useSteeringWheelForSteering);
 		Run ("click " + type + ".Steer");
 		Assert.True (settings.useSteeringWheelForSteering);
-		Assert.True (settings.useAccelerometerForSteering);
+		Assert.False (settings.useAccelerometerForSteering);
 		Run ("click " + type + ".Buttons");
 		Assert.False (settings.useSteeringWheelForSteering);
 		Assert.False (settings.useAccelerometerForSteering);
@@ -90,6 +90,17 @@ public class GarageTests : SceneTest {
 		Run ("click garaje.right", "click garaje.right");
 		Assert.Equal ("Vehicle1", Shown (Garage.targets));
 		Assert.Equal (1, PlayerPrefs.GetInt ("selectcar"));
+	}
+
+	[Fact]
+	public void ASeventhVehicleIsShownAndHiddenLikeTheOthers () {
+		GameObject seventh = new GameObject ("Vehicle6") { tag = "Players" };
+		seventh.SetActive (false);
+		Garage.targets = [.. Garage.targets, seventh];
+		Run ("click garaje.left");
+		Assert.Equal ("Vehicle6", Shown (Garage.targets));
+		Run ("click garaje.right");
+		Assert.Equal ("Vehicle0", Shown (Garage.targets));
 	}
 
 	[Fact]
@@ -208,7 +219,7 @@ public class GarageTests : SceneTest {
 		Assert.Equal (-20, Turned (before, camera.position), 1);
 		Assert.Equal (Math.Sqrt (40), Vector3.Distance (camera.position, Car.transform.position), 3);
 		Run ("click rotateCar.Zoom", "wait 5");
-		Assert.InRange (Find<Camera> ().fieldOfView, 38, 38.1f);
+		Assert.InRange (Find<Camera> ().fieldOfView, 38.45f, 38.5f);
 		Run ("click rotateCar.Zoom", "wait 5");
 		Assert.InRange (Find<Camera> ().fieldOfView, 59.5f, 59.55f);
 	}
