@@ -16,11 +16,11 @@ public class GameController : MonoBehaviour {
     /// <summary>
     /// Fuel drain per second, in the same units as health.
     /// </summary>
-    const float coef = 1.2f;
+    const float drainPerSecond = 1.2f;
     /// <summary>
     /// Refill bar gain per second of scaled time after fuel runs out.
     /// </summary>
-    const float coefs = 0.17f;
+    const float refillPerSecond = 0.17f;
     private float health = 100f;
 
     public RCC_CarControllerV3 rcc;
@@ -47,7 +47,7 @@ public class GameController : MonoBehaviour {
     void Start()
     {
         counter = PlayerPrefs.GetInt("counter");
-        newhealth = health;
+        newhealth = 100;
         refillImage.fillAmount = 0;
         AdmobManager.instance.RequestInterstitial(false);
         IAS_Manager.Instance.ResetMainBanners();
@@ -91,7 +91,7 @@ public class GameController : MonoBehaviour {
         if (fill == false)
         {
             print("asadshs");
-            refillImage.fillAmount += coefs * Time.deltaTime;
+            refillImage.fillAmount += refillPerSecond * Time.deltaTime;
 
             // The fill bar saturates at 1, so this exact equality can hold, after about 5.9 s of
             // real time (1 / 0.17). Until then the continue and home buttons stay hidden.
@@ -140,7 +140,7 @@ public class GameController : MonoBehaviour {
 
         // With health at 100 and a drain of 1.2 per second, a full tank lasts about 83 s of scaled
         // time. The drain stops while timeScale is 0.
-        newhealth -= coef * Time.deltaTime;
+        newhealth -= drainPerSecond * Time.deltaTime;
         healthImage.fillAmount = newhealth / health;
 
         // The gauge clamps at 0, so the exact comparison can succeed. The over flag makes this
@@ -243,7 +243,7 @@ public class GameController : MonoBehaviour {
         // buttons hidden until fuel runs out again.
         refillImage.fillAmount = 0f;
         newhealth = 100;
-        healthImage.fillAmount += coefs * Time.deltaTime;
+        healthImage.fillAmount += refillPerSecond * Time.deltaTime;
         fill = true;
         over = true;
         yield return new WaitForSeconds(3);
@@ -274,7 +274,7 @@ public class GameController : MonoBehaviour {
         controPanel.SetActive(true);
         refillImage.fillAmount = 0f;
         newhealth = 100;
-        healthImage.fillAmount += coefs * Time.deltaTime;
+        healthImage.fillAmount += refillPerSecond * Time.deltaTime;
         rcc.StartEngine();
         fill = true;
         over = true;
