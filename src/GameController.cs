@@ -47,7 +47,7 @@ public class GameController : MonoBehaviour {
     void Start()
     {
         counter = PlayerPrefs.GetInt("counter");
-        newhealth = 100;
+        newhealth = health;
         refillImage.fillAmount = 0;
         AdmobManager.instance.RequestInterstitial(false);
         IAS_Manager.Instance.ResetMainBanners();
@@ -242,7 +242,7 @@ public class GameController : MonoBehaviour {
         // Resetting the bar and setting fill to true stops the refill counter and keeps the
         // buttons hidden until fuel runs out again.
         refillImage.fillAmount = 0f;
-        newhealth = 100;
+        newhealth = health;
         healthImage.fillAmount += refillPerSecond * Time.deltaTime;
         fill = true;
         over = true;
@@ -273,7 +273,7 @@ public class GameController : MonoBehaviour {
         timePanel.SetActive(false);
         controPanel.SetActive(true);
         refillImage.fillAmount = 0f;
-        newhealth = 100;
+        newhealth = health;
         healthImage.fillAmount += refillPerSecond * Time.deltaTime;
         rcc.StartEngine();
         fill = true;
