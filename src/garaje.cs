@@ -43,8 +43,7 @@ public class garaje : MonoBehaviour {
 	public int CoinsCash;
 
 	void Awake(){
-		// -1 is Unity's SleepTimeout.NeverSleep, so the screen stays on while the menu is open.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	void Start () {

@@ -162,6 +162,10 @@ namespace UnityEngine {
 		public static int sleepTimeout;
 	}
 
+	public static class SleepTimeout {
+		public const int NeverSleep = -1;
+	}
+
 	public enum KeyCode { Escape }
 
 	/// <summary>The host sets the key pressed in the next frame, and the mouse.</summary>
